@@ -1,0 +1,19 @@
+/*
+ * Declares a component whose Start and Update are empty, so attaching it adds no behaviour.
+ */
+using UnityEngine;
+
+public class bombSchrapenl : MonoBehaviour
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+}
