@@ -58,4 +58,14 @@ public class DivineBobble : MonoBehaviour
             }
         }
     }
+
+    private void EnableCollider()
+    {
+        GetComponent<BoxCollider2D>().enabled = true;
+    }
+
+    private void DestroyObject()
+    {
+        Destroy(gameObject);
+    }
 }

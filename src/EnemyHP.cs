@@ -56,7 +56,7 @@ public class EnemyHP : MonoBehaviour
         CurrentHealth = (int)MaxHealth;
         thePlayerStats = FindObjectOfType<PlayerStats>();
 
-        enemyDrop = FindObjectOfType<EnemyDropLoot>();
+        enemyDrop = GetComponent<EnemyDropLoot>();
     }
 
     // Update is called once per frame
