@@ -184,15 +184,12 @@ public static class Scenes
         var pistolPickup = Prefab("Pistol");
         Box(pistolPickup, 1f, 1f, true);
         pistolPickup.AddComponent<Pistol>();
-        var droppedArrow = Prefab("Dropped Arrow");
-        Box(droppedArrow, 1f, 1f, true);
-        droppedArrow.AddComponent<DroppedArrow>();
 
         var slime = Enemy("Slime", 30f, 10, damageNumber);
         slime.GetComponent<EnemyHP>().Slime = true;
         slime.AddComponent<HurtPlayer>().damageToGive = 10f;
         slime.GetComponent<HurtPlayer>().damageNumber = damageNumber;
-        Loot(slime, (potion, 0.1f), (droppedArrow, 0.5f));
+        Loot(slime, (potion, 0.1f));
         var gunslinger = Enemy("Gunslinger", 40f, 20, damageNumber);
         gunslinger.GetComponent<EnemyHP>().Magma = true;
         gunslinger.AddComponent<Animator>();
@@ -203,7 +200,7 @@ public static class Scenes
         var move = gunslinger.AddComponent<WildWestMove>();
         move.moveSpeed = 2f;
         typeof(WildWestMove).GetField("bullet", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(move, bullet);
-        Loot(gunslinger, (pistolPickup, 0.3f), (randomPotion, 0.2f), (droppedArrow, 0.5f));
+        Loot(gunslinger, (pistolPickup, 0.3f), (randomPotion, 0.2f));
 
         var spawner = Make("Wave Spawner").AddComponent<WaveSpawner>();
         spawner.spawnPoints = new[] { Make("Middle", null, 0f, 6f).transform, Make("Edge 1", null, -12f, 8f).transform, Make("Edge 2", null, 12f, 8f).transform, Make("Edge 3", null, 12f, -8f).transform };
