@@ -197,6 +197,7 @@ namespace UnityEngine
             PlayerPrefs.values.Clear();
             QualitySettings.masterTextureLimit = 0;
             Screen.orientation = ScreenOrientation.Portrait;
+            Screen.width = 1920;
             Random.InitState(1);
         }
 
