@@ -10,6 +10,8 @@ public abstract class Play
     protected Play()
     {
         Host.Reset();
+        // No request leaves this machine: the leaderboard tests point this at their stand-in.
+        System.Net.Http.HttpClient.DefaultProxy = new System.Net.WebProxy("http://127.0.0.1:9");
         PauseMenu.GameIsPaused = false;
         Scenes.Register();
     }
