@@ -3,7 +3,7 @@
 //   hold <key> [<key> ...] <frames>   hold keys for that many frames, then release them
 //   wait <frames>                     run that many frames
 //   call <Component>.<Method> [args]  call a public method, as a button, slider or dropdown does
-//   type <Component>.<field> <text>   type into that input field
+//   type <Component>.<field> <text>   type into that input field (one frame)
 // After each command it prints the UI texts that changed; the engine's logs and sounds are
 // printed as they happen. It ends at the end of input or when the game quits.
 using System;
@@ -69,6 +69,7 @@ static class Program
             case "type":
                 var (holder, fieldName) = Find(words[1]);
                 ((TMP_InputField)holder.GetType().GetField(fieldName).GetValue(holder)).text = string.Join(" ", words.Skip(2));
+                Frames(1);
                 break;
             default:
                 Console.WriteLine("unknown command: " + words[0]);
@@ -92,6 +93,8 @@ static class Program
     {
         for (int i = 0; i < count && !Host.QuitRequested; i++)
         {
+            // A millisecond a frame lets the web requests answer while frames run.
+            System.Threading.Thread.Sleep(1);
             Host.Frame();
             Animate();
         }

@@ -52,6 +52,7 @@ public class PauseMenu : MonoBehaviour
         playerUI.SetActive(false);
         SceneManager.LoadScene("Lobby");
         Time.timeScale = 1f;
+        GameIsPaused = false;
         Debug.Log("Klikol");
       }
 

@@ -122,9 +122,15 @@ public class MenuTests : Play
         pause.Resume();
         Assert.True(pause.playerUI.activeSelf);
         Assert.Equal(1f, Time.timeScale);
+        pause.Pause();
         pause.LoadMenu();
         Frames();
-        Assert.Equal("Lobby", Host.ActiveScene);
+        Assert.Equal(("Lobby", 1f), (Host.ActiveScene, Time.timeScale));
+        Find<MainMenu>().PlayGame("Arena");
+        Frames(2);
+        Key(KeyCode.Escape);
+        Assert.True(Find<PauseMenu>().pauseMenuUI.activeSelf);
+        Host.LoadScene("Lobby");
         Find<MainMenu>().QuitGame();
         Assert.True(Host.QuitRequested);
     }
