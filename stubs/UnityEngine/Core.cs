@@ -205,7 +205,7 @@ namespace UnityEngine
 
     public enum ScreenOrientation { Portrait, LandscapeLeft, LandscapeRight }
 
-    public enum KeyCode { None, Space, Escape, A, D, E, F, P, R, S, W, UpArrow, DownArrow, LeftArrow, RightArrow }
+    public enum KeyCode { Space, Escape, A, D, E, F, P, R, S, W, UpArrow, DownArrow, LeftArrow, RightArrow }
 
     [AttributeUsage(AttributeTargets.Field)]
     public class SerializeField : Attribute { }

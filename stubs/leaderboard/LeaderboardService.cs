@@ -1,6 +1,7 @@
 // Stand-in for the online leaderboard web service that the game's LeaderBoard calls. It serves
 // HTTP on a port with the framework's HttpListener and takes requests in proxy form (an absolute
-// URL of any host), so that the game's own URL reaches it through the http_proxy setting.
+// URL of any host, which needs the listener's wildcard prefix), so that the game's own URL reaches
+// it through the http_proxy setting.
 //   GET <any>/<privateCode>/add/<escaped name>/<score>  keeps the best score of that name
 //   GET <any>/<publicCode>/pipe/                        one line a score, "name|score", best first
 // An unknown code gets 404. Start: dotnet run -- <port> <privateCode>=<publicCode> ...
