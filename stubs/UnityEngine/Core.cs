@@ -141,7 +141,7 @@ namespace UnityEngine
         public Vector3 localPosition;
         public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
-        Transform parentValue;
+        internal Transform parentValue;
         internal List<Transform> children = new List<Transform>();
 
         public Transform parent

@@ -111,7 +111,7 @@ namespace UnityEngine
             now += Time.deltaTime;
             foreach (var behaviour in Behaviours().Where(b => !b.started).ToList())
             {
-                if (Runs(behaviour) && !behaviour.started)
+                if (Runs(behaviour))
                 {
                     behaviour.started = true;
                     Call(behaviour, "Start");
@@ -367,16 +367,13 @@ namespace UnityEngine
             }
             foreach (var child in source.transform.children)
             {
+                // Linked directly, so that the child keeps its local position.
                 var childCopy = CloneTree(child.gameObject, map);
-                childCopy.transform.parent = null;
+                childCopy.transform.parentValue = go.transform;
                 go.transform.children.Add(childCopy.transform);
-                SetParent(childCopy.transform, go.transform);
             }
             return go;
         }
-
-        static void SetParent(Transform child, Transform parent) =>
-            typeof(Transform).GetField("parentValue", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(child, parent);
 
         internal static void StartRoutine(MonoBehaviour owner, IEnumerator body)
         {
