@@ -2,7 +2,8 @@
  * An arrow shot along its rotation: it flies forward (its right side) and hurts the first enemy it
  * meets by the player's attack, as DamageEnemy does, and is gone unless Phantom Arrows lets it
  * pass through. A wall tagged Colision stops it. A fire arrow (one with a fire prefab) bursts into
- * that fire on impact or when its fireTime runs out.
+ * that fire on impact or when its fireTime runs out; any other arrow leaves its dropped arrow where
+ * it stops. A spent arrow acts no more, though it is removed only at the frame's end.
  */
 using UnityEngine;
 
@@ -12,6 +13,8 @@ public class Arrow : MonoBehaviour
     public GameObject damageNumber;
     public GameObject fire;
     public float fireTime;
+    public GameObject droppedArrow;
+    private bool spent;
     private PlayerStats PS;
     private StatsUP SUP;
 
@@ -29,6 +32,10 @@ public class Arrow : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D other)
     {
+        if (spent)
+        {
+            return;
+        }
         if (other.gameObject.tag == "Enemy")
         {
             SoundManager.PlaySound("Impact");
@@ -40,7 +47,7 @@ public class Arrow : MonoBehaviour
             }
             else if (!SUP.ArrowUpgrade)
             {
-                Destroy(gameObject);
+                Drop();
             }
         }
         else if (other.gameObject.tag == "Colision")
@@ -49,13 +56,28 @@ public class Arrow : MonoBehaviour
             {
                 Burst();
             }
-            Destroy(gameObject);
+            Drop();
         }
     }
 
     public void Burst()
     {
+        if (spent)
+        {
+            return;
+        }
+        spent = true;
         Instantiate(fire, transform.position, Quaternion.identity);
+        Destroy(gameObject);
+    }
+
+    private void Drop()
+    {
+        if (droppedArrow && !spent)
+        {
+            Instantiate(droppedArrow, transform.position, Quaternion.identity);
+        }
+        spent = true;
         Destroy(gameObject);
     }
 }

@@ -42,8 +42,10 @@ public class DisplayLeaderboard : MonoBehaviour
 
     //Get an update from the server every ten seconds on the highscore information.
     //This allows us to stay up to date on any new incoming information.
+    //The first download waits a frame, so that LeaderBoard has picked the chosen hero's codes.
     IEnumerator RefreshHighscores()
     {
+        yield return null;
         //This is an infinite loop so it never stops unless the page is changed.
         while (true)
         {

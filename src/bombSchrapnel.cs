@@ -25,6 +25,7 @@ public class bombSchrapnel : MonoBehaviour
         WS = FindObjectOfType<WaveSpawner>();
         ChNumber = FindObjectOfType<characterSelection>();
         rb = GetComponent<Rigidbody2D>();
+        currentDmg = 20f * WS.loopCurrent;
         rb.AddForce(transform.up * 300f);
         stopMoving = Random.Range(0.5f, 2.5f);
         

@@ -144,11 +144,17 @@ public class EnemyTests : Play
     public void ShrapnelIsPushedOutStopsAndHurtsThePlayerOnContact()
     {
         Arena(0);
-        var piece = new GameObject("Shrapnel");
-        piece.transform.position = new Vector3(0f, 2f, 0f);
-        piece.AddComponent<BoxCollider2D>().isTrigger = true;
-        var body = piece.AddComponent<Rigidbody2D>();
-        piece.AddComponent<bombSchrapnel>().damageNumber = Waves[0].enemy.GetComponent<HurtPlayer>().damageNumber;
+        GameObject Piece(float y)
+        {
+            var shrapnel = new GameObject("Shrapnel");
+            shrapnel.transform.position = new Vector3(0f, y, 0f);
+            shrapnel.AddComponent<BoxCollider2D>().isTrigger = true;
+            shrapnel.AddComponent<Rigidbody2D>();
+            shrapnel.AddComponent<bombSchrapnel>().damageNumber = Waves[0].enemy.GetComponent<HurtPlayer>().damageNumber;
+            return shrapnel;
+        }
+        var piece = Piece(2f);
+        var body = piece.GetComponent<Rigidbody2D>();
         Frames();
         Assert.Equal(new Vector2(0f, 6f), body.velocity);
         Seconds(2.6f);
@@ -159,5 +165,8 @@ public class EnemyTests : Play
         Player.transform.position = piece.transform.position;
         Frames();
         Assert.Equal(80f, Health.playerCurrentHealth);
+        Piece(Player.transform.position.y);
+        Frames();
+        Assert.Equal(60f, Health.playerCurrentHealth);
     }
 }

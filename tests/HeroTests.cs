@@ -63,12 +63,16 @@ public class HeroTests : Play
         Assert.Equal(2, archer.arrow);
         Assert.True(Player.attacking);
         var slime = Spawn(0, 4f, 0f);
+        var other = Spawn(0, 4f, 0.3f);
         Seconds(0.5f);
         Assert.False(Player.attacking);
         Assert.True(Heard("bowShoot(1)") || Heard("bowShoot(2)") || Heard("bowShoot(3)"));
         Seconds(0.3f);
-        Assert.Equal(30 - 8, slime.CurrentHealth);
+        Assert.Equal(30 + 30 - 8, slime.CurrentHealth + other.CurrentHealth);
         Assert.Null(Named("Arrow(Clone)"));
+        Player.transform.position = Named("Dropped Arrow(Clone)").transform.position;
+        Frames(2);
+        Assert.Equal(3, archer.arrow);
     }
 
     [Fact]
@@ -84,6 +88,7 @@ public class HeroTests : Play
         Assert.NotNull(Named("Arrow(Clone)"));
         Seconds(1.2f);
         Assert.Null(Named("Arrow(Clone)"));
+        Assert.True(Named("Dropped Arrow(Clone)").transform.position.x > 14f);
         Key(KeyCode.F);
         Seconds(0.6f);
         Assert.Equal(0, Find<Archer>().arrow);
@@ -135,6 +140,7 @@ public class HeroTests : Play
         var archer = Find<Archer>();
         archer.oil = 10;
         var slime = Spawn(0, 6f, 0f);
+        Spawn(0, 6f, 0.3f);
         Key(KeyCode.R);
         Assert.Equal(5, Host.Scene.Count(go => go.name == "Fire Arrow(Clone)"));
         Assert.True(Heard("ArcherFireArrow"));
@@ -144,11 +150,12 @@ public class HeroTests : Play
         Key(KeyCode.R);
         Assert.Equal(10, archer.oil);
         Seconds(0.5f);
-        Assert.NotNull(Named("Fire(Clone)"));
+        Assert.Single(Host.Scene, go => go.name == "Fire(Clone)");
         Assert.True(slime.CurrentHealth <= 30 - 8 - 5);
         Seconds(5f);
         Assert.False(archer.isArrowsCd);
         Assert.Null(Named("Fire Arrow(Clone)"));
+        Assert.Null(Named("Dropped Arrow(Clone)"));
     }
 
     [Fact]

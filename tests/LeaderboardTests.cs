@@ -61,7 +61,7 @@ public class LeaderboardTests : Play, IDisposable
         Frames();
         var rows = Find<DisplayLeaderboard>().highscoreText;
         Assert.Equal("1. fetching...", rows[0].text);
-        Until(() => rows[0].text != "1. fetching...", 1f);
+        Until(() => rows[0].text != "1. fetching...");
         Assert.Equal(new[] { "1. Bob -- 70", "2. Al ice -- 50", "3. " }, rows.Take(3).Select(r => r.text));
         Find<characterSelection>().ToggleRight();
         Until(() => rows[0].text == "1. ", 1f);
