@@ -4,8 +4,9 @@
 //   wait <frames>                     run that many frames
 //   call <Component>.<Method> [args]  call a public method, as a button, slider or dropdown does
 //   type <Component>.<field> <text>   type into that input field (one frame)
-// After each command it prints the UI texts that changed; the engine's logs and sounds are
-// printed as they happen. It ends at the end of input or when the game quits.
+// After each command it prints the UI texts that changed (also to empty) or came back into view;
+// the engine's logs and sounds are printed as they happen. It ends at the end of input or when
+// the game quits.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -128,11 +129,17 @@ static class Program
             shown.Clear();
             Console.WriteLine("scene: " + scene);
         }
-        foreach (var go in Host.Scene)
+        // A text whose object has left the scene is forgotten, so it prints again when it comes back.
+        var present = Host.Scene.ToList();
+        foreach (var gone in shown.Keys.Where(label => !present.Contains(label.gameObject)).ToList())
+        {
+            shown.Remove(gone);
+        }
+        foreach (var go in present)
         {
             Component label = (Component)go.GetComponent<TextMeshProUGUI>() ?? go.GetComponent<Text>();
             string text = go.GetComponent<TextMeshProUGUI>()?.text ?? go.GetComponent<Text>()?.text;
-            if (label && text != "" && (!shown.TryGetValue(label, out var last) || last != text))
+            if (label && (shown.TryGetValue(label, out var last) ? last != text : text != ""))
             {
                 shown[label] = text;
                 Console.WriteLine("  [" + go.name + "] " + text.Replace("\n", " / "));

@@ -108,13 +108,16 @@ public static class Scenes
         return hero;
     }
 
+    static void Sounds() => Make("Sound Manager").AddComponent<SoundManager>().gameObject.AddComponent<AudioSource>();
+
     static void Arena()
     {
-        Make("Sound Manager").AddComponent<SoundManager>().gameObject.AddComponent<AudioSource>();
+        Sounds();
         Wall(0f, 12f, 32f, 1f);
         Wall(0f, -12f, 32f, 1f);
         Wall(16f, 0f, 1f, 24f);
         Wall(-16f, 0f, 1f, 24f);
+        Box(Make("Crate", null, -4f, -3f, "DestroyableObject"), 1f, 1f, false);
 
         var damageNumber = Prefab("Damage Number");
         damageNumber.AddComponent<FloatingNumbers>().moveSpeed = 1f;
@@ -338,6 +341,7 @@ public static class Scenes
 
     static void Village()
     {
+        Sounds();
         Heroes();
 
         var box = Make("Dialogue Box");

@@ -82,6 +82,12 @@ namespace UnityEngine
         /// <summary>Loads a scene of the build list at once, as the engine does at startup.</summary>
         public static void LoadScene(string name)
         {
+            var layout = scenes.FirstOrDefault(s => s.name == name).layout;
+            if (layout == null)
+            {
+                Debug.LogError($"Scene '{name}' couldn't be loaded: it is not in the build list.");
+                return;
+            }
             foreach (var go in objects.Where(o => !o.prefab))
             {
                 MarkDestroyed(go);
@@ -94,7 +100,7 @@ namespace UnityEngine
             activeScene = name;
             // Every object of the scene is laid out before any of them wakes.
             deferredAwake = new List<MonoBehaviour>();
-            scenes.First(s => s.name == name).layout();
+            layout();
             var waking = deferredAwake;
             deferredAwake = null;
             foreach (var behaviour in waking)
