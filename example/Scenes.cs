@@ -156,9 +156,10 @@ public static class Scenes
         burn.damageNumber = damageNumber;
         var archerSpells = archer.GetComponent<Archer>();
         archer.GetComponent<PlayerController>().ArcherArrow = Arrow("Arrow", 15f, damageNumber, null);
-        archer.GetComponent<PlayerController>().ArcherArrow.droppedArrow = Prefab("Dropped Arrow");
-        Box(archer.GetComponent<PlayerController>().ArcherArrow.droppedArrow, 1f, 1f, true);
-        archer.GetComponent<PlayerController>().ArcherArrow.droppedArrow.AddComponent<DroppedArrow>();
+        var droppedArrow = Prefab("Dropped Arrow");
+        Box(droppedArrow, 1f, 1f, true);
+        droppedArrow.AddComponent<DroppedArrow>();
+        archer.GetComponent<PlayerController>().ArcherArrow.droppedArrow = droppedArrow;
         archer.GetComponent<PlayerController>().dashEffect = Prefab("Dash Effect");
         archer.GetComponent<PlayerController>().dashEffect.AddComponent<DestroyOverTime>().timeToDestroy = 0.3f;
         archerSpells.fireArrow = Arrow("Fire Arrow", 12f, damageNumber, fire);

@@ -56,7 +56,10 @@ public class Arrow : MonoBehaviour
             {
                 Burst();
             }
-            Drop();
+            else
+            {
+                Drop();
+            }
         }
     }
 
@@ -73,7 +76,7 @@ public class Arrow : MonoBehaviour
 
     private void Drop()
     {
-        if (droppedArrow && !spent)
+        if (droppedArrow)
         {
             Instantiate(droppedArrow, transform.position, Quaternion.identity);
         }
