@@ -18,7 +18,6 @@ public class Coin : MonoBehaviour
         {
             SUP.coins++;
             Destroy(gameObject);
-            Instantiate(coinText);
             Instantiate(coinText, gameObject.transform.position, transform.rotation).GetComponent<FloatingText>().desiredText = "+1 Coin";
             SoundManager.PlaySound("pickupCoin");
         }

@@ -22,7 +22,7 @@ public class FixedJoystick : Joystick
         // (0.5, 0) and 300 px right gives (1, 0).
         inputVector = (direction.magnitude > background.sizeDelta.x / 2f) ? direction.normalized : direction / (background.sizeDelta.x / 2f);
         ClampJoystick();
-        handle.anchoredPosition = (inputVector * background.sizeDelta.x / 4f)* handleLimit;
+        handle.anchoredPosition = (inputVector * background.sizeDelta.x / 2f)* handleLimit;
     }
 
     public override void OnPointerDown(PointerEventData eventData)

@@ -91,7 +91,7 @@ public class GameOverMenu : MonoBehaviour
     //Submit the entered name and the score to the leaderboard.
     public void AddScore()
     {
-        if (PlayerNameText.text != "" && PlayerNameText.text != "ENTER NAME" && PlayerNameText.text.Length < 8)
+        if (playerName != "" && PlayerNameText.text != "ENTER NAME" && PlayerNameText.text.Length < 8)
         {
             leaderboard.AddNewHighscore(playerName, (int) PS.currentScore);
             ButtonScore.interactable = false;

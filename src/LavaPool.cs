@@ -30,7 +30,7 @@ public class LavaPool : MonoBehaviour
         {
             Php.playerCurrentHealth -= Time.deltaTime * afterBurnDamage;
             burnTime -= Time.deltaTime;
-            Burning = true;
+            Burning = burnTime > 0f;
         }
         if(Burning && !BurningTextAdded && !UIM.debuffText.text.Contains(BurningText))
         {

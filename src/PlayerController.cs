@@ -142,7 +142,7 @@ public class PlayerController : MonoBehaviour
         if(ChNumber.index == 1)
         {
             float Multiply = 45f;
-            if(dashCDTimer <= 0 && Input.GetKey(KeyCode.E) && !attacking)
+            if(dashCDTimer <= 0 && Input.GetKey(KeyCode.E) && !attacking && !dashed)
             {
                 doDash = true;
             }
@@ -199,12 +199,12 @@ public class PlayerController : MonoBehaviour
             }
         }
 
+        if (attackSpeedtimer > 0f)
+        {
+            attackSpeedtimer -= Time.deltaTime;
+        }
         if(ChNumber.index == 0)
         {
-            if (attackSpeedtimer > 0f)
-            {
-                attackSpeedtimer -= Time.deltaTime;
-            }
             if(attackTimeCounter > 0f)
             {
                 attackTimeCounter -= Time.deltaTime;

@@ -33,9 +33,10 @@ public class RandomPotion : MonoBehaviour
         {
         if(randomNumber == 1) // speed
             {
+                CancelInvoke("DestroyObject");
                 if(UnityEngine.Random.Range(0f,1f)<=0.5f)
                 {
-                    defaultSpeed = PCT.moveSpeed;
+                    defaultSpeed = PCT.moveSpeedinfo;
                     PCT.moveSpeed = PCT.moveSpeed*0f;
                     gameObject.GetComponent<BoxCollider2D>().enabled = false;
                     gameObject.GetComponent<SpriteRenderer>().enabled = false;
@@ -43,7 +44,7 @@ public class RandomPotion : MonoBehaviour
                 }
                 else
                 {
-                    defaultSpeed = PCT.moveSpeed;
+                    defaultSpeed = PCT.moveSpeedinfo;
                     PCT.moveSpeed = PCT.moveSpeed*1.5f;
                     gameObject.GetComponent<BoxCollider2D>().enabled = false;
                     gameObject.GetComponent<SpriteRenderer>().enabled = false;

@@ -55,7 +55,11 @@ public class HeroTests : Play
     [Fact]
     public void ArcherShootsAnArrowThatHurtsTheEnemyInItsPath()
     {
-        Arena(1);
+        // Laid out with an attack speed, the archer shoots once it has run out.
+        PlayerPrefs.SetInt("CharacterSelected", 1);
+        Host.LoadScene("Arena");
+        Player.attackSpeed = 0.4f;
+        Find<WaveSpawner>().timeBetweenWaves = 1e6f;
         var archer = Find<Archer>();
         archer.arrow = 3;
         Seconds(0.5f);
@@ -125,11 +129,14 @@ public class HeroTests : Play
         Assert.Equal(new Vector2(45f, 0f), Player.myrigidbody.velocity);
         Assert.True(Heard("ArcherDash"));
         Assert.NotNull(Named("Dash Effect(Clone)"));
-        Host.Release(KeyCode.E);
         Seconds(0.2f);
         Assert.True(Player.isDashCd);
         Assert.True(Player.transform.position.x - x > 3f);
-        Seconds(2f);
+        x = Player.transform.position.x;
+        Seconds(2.2f);
+        Host.Release(KeyCode.E);
+        Assert.True(Player.transform.position.x - x > 3f);
+        Seconds(2.2f);
         Assert.False(Player.isDashCd);
     }
 

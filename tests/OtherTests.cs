@@ -62,7 +62,7 @@ public class OtherTests : Play
         player.joystick = stick;
         stick.OnPointerDown(At(150f, 100f));
         Assert.Equal((0.5f, 0f), (stick.Horizontal, stick.Vertical));
-        Assert.Equal(new Vector2(25f, 0f), stick.handle.anchoredPosition);
+        Assert.Equal(new Vector2(50f, 0f), stick.handle.anchoredPosition);
         stick.OnDrag(At(100f, 400f));
         Assert.Equal((0f, 1f), (stick.Horizontal, stick.Vertical));
         Frames(30);

@@ -41,7 +41,7 @@ public class PickupTests : Play
         Frames(2);
         Assert.Equal(6, Find<StatsUP>().coins);
         Assert.Null(Named("Coin(Clone)"));
-        Assert.Equal("+1 Coin", Host.Scene.Select(go => go.GetComponent<FloatingText>()).Last(t => t).displayText.text);
+        Assert.Equal("+1 Coin", Assert.Single(Host.Scene, go => go.GetComponent<FloatingText>()).GetComponent<FloatingText>().displayText.text);
         Assert.True(Heard("pickupCoin"));
     }
 
@@ -90,6 +90,27 @@ public class PickupTests : Play
             Assert.Equal(5f, Player.moveSpeed);
         }
         Assert.Equal(effects.Length, seen.Count);
+    }
+
+    [Fact]
+    public void TwoSpeedPotionsTakenInTheirLastSecondsGiveTheSpeedBackWhenTheyEnd()
+    {
+        // Speed potions stay hidden while they work: seeds are tried until both are speed potions.
+        for (int seed = 1; seed <= 60 && Host.Scene.Count(go => go.name == "Random Potion(Clone)") < 2; seed++)
+        {
+            Host.Reset();
+            Scenes.Register();
+            Arena(0);
+            Random.InitState(seed);
+            Drop(Loot(2, 1), 3f);
+            Drop(Loot(2, 1), 3f);
+            Seconds(16f);
+            Player.transform.position = new Vector3(3f, 0f, 0f);
+            Frames();
+        }
+        Assert.NotEqual(5f, Player.moveSpeed);
+        Seconds(5.1f);
+        Assert.Equal(5f, Player.moveSpeed);
     }
 
     [Fact]

@@ -114,6 +114,8 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time) => Host.invokes.Add(new Host.Invocation(this, methodName, Host.now + time));
 
+        public void CancelInvoke(string methodName) => Host.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
+
         public void StartCoroutine(IEnumerator routine) => Host.StartRoutine(this, routine);
 
         public void StartCoroutine(string methodName) => StartCoroutine((IEnumerator)Host.Call(this, methodName));
