@@ -1,7 +1,8 @@
 /*
  * Shows a conversation in the dialogue box one line at a time: ShowDialogue opens the box at
  * currentLine, each release of Space goes on to the next line, and after the last line the box
- * closes. The release that opened the dialogue (dialogueT) does not count as a step.
+ * closes. The release that opened or closed the dialogue counts once: it is no step, and dialogueT
+ * opens nothing with it.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -13,12 +14,12 @@ public class dialogueManager : MonoBehaviour
     public bool dialogActive;
     public string[] dialogueLines;
     public int currentLine;
-    private int openedFrame;
+    public int handledFrame;
 
     // Update is called once per frame
     void Update()
     {
-        if (dialogActive && Input.GetKeyUp(KeyCode.Space) && openedFrame != Time.frameCount)
+        if (dialogActive && Input.GetKeyUp(KeyCode.Space) && handledFrame != Time.frameCount)
         {
             currentLine++;
             if (currentLine >= dialogueLines.Length)
@@ -26,6 +27,7 @@ public class dialogueManager : MonoBehaviour
                 dBox.SetActive(false);
                 dialogActive = false;
                 currentLine = 0;
+                handledFrame = Time.frameCount;
             }
         }
         if (dialogActive)
@@ -39,6 +41,6 @@ public class dialogueManager : MonoBehaviour
         dialogActive = true;
         dBox.SetActive(true);
         dText.text = dialogueLines[currentLine];
-        openedFrame = Time.frameCount;
+        handledFrame = Time.frameCount;
     }
 }

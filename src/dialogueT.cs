@@ -12,6 +12,8 @@ public class dialogueT : MonoBehaviour
 
     public string[] dialogueLines;
 
+    private bool playerInRange;
+
     // Start is called before the first frame update
     void Start()
     {
@@ -21,16 +23,11 @@ public class dialogueT : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-          
-    }
-
-    private void OnTriggerStay2D(Collider2D other)
-    {
-        if (other.gameObject.name == "Player")
+        if (playerInRange)
         {
             if (Input.GetKeyUp(KeyCode.Space))
             {
-                if(!dMan.dialogActive)
+                if(!dMan.dialogActive && dMan.handledFrame != Time.frameCount)
                 {
                     dMan.dialogueLines = dialogueLines;
                     dMan.currentLine = 0;
@@ -46,6 +43,22 @@ public class dialogueT : MonoBehaviour
 
                     
             }
+        }
+    }
+
+    private void OnTriggerEnter2D(Collider2D other)
+    {
+        if (other.gameObject.name == "Player")
+        {
+            playerInRange = true;
+        }
+    }
+
+    private void OnTriggerExit2D(Collider2D other)
+    {
+        if (other.gameObject.name == "Player")
+        {
+            playerInRange = false;
         }
     }
 }

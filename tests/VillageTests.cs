@@ -30,6 +30,16 @@ public class VillageTests : Play
         Frames(2);
         Assert.False(manager.dialogActive);
         Assert.True(villager.canMove);
+        // Coming back into range on the very frame Space is released still opens the dialogue.
+        villager.transform.position = new Vector3(9f, 0f, 0f);
+        Named("Talk").transform.position = villager.transform.position;
+        Host.Hold(KeyCode.Space);
+        Frames();
+        villager.transform.position = new Vector3(1.5f, 0f, 0f);
+        Named("Talk").transform.position = villager.transform.position;
+        Host.Release(KeyCode.Space);
+        Frames();
+        Assert.True(manager.dialogActive);
     }
 
     [Fact]
