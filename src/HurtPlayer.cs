@@ -56,7 +56,7 @@ public class HurtPlayer : MonoBehaviour
 
             other.gameObject.GetComponent<PlayerHpManager>().HurtPlayer((int)currentDamage);
 
-            Instantiate(damageNumber, other.transform.position, Quaternion.Euler(Vector3.zero)).GetComponent<FloatingNumbers>().damageNumber = (int)((float)currentDamage / thePS.currentDefence);
+            Instantiate(damageNumber, other.transform.position, Quaternion.Euler(Vector3.zero)).GetComponent<FloatingNumbers>().damageNumber = (int)(currentDamage / thePS.currentDefence);
         }
     }
 }

@@ -48,7 +48,7 @@ public class SilverBullet : MonoBehaviour
                 {
                     SoundManager.PlaySound("HurtWoman");
                 }
-                GameObject DamageNum = (GameObject) Instantiate(damageNumber, col.transform.position, Quaternion.Euler(Vector3.zero));
+                GameObject DamageNum = Instantiate(damageNumber, col.transform.position, Quaternion.Euler(Vector3.zero));
                 DamageNum.GetComponent<FloatingNumbers>().damageNumber = (int)(currentdmg/PS.currentDefence);
                 }
             if (col.gameObject.tag.Equals("Colision"))

@@ -110,7 +110,7 @@ public class SpellLogos : MonoBehaviour
     {
         if (isCd == true)
         {
-            Spell.fillAmount += 1.0f / CDtime * Time.deltaTime; ;
+            Spell.fillAmount += 1.0f / CDtime * Time.deltaTime;
         }
 
         if (Spell.fillAmount >= 1.0f || isCd == false)

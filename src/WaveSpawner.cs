@@ -160,11 +160,10 @@ public class WaveSpawner : MonoBehaviour
 
         if (_wave.multiplyByLoop == true)
         {
-            int i = 0;
             // loopCurrent starts at 1, so a scaling wave always spawns at least one extra enemy:
             // count 3 gives 4 enemies in loop 1 and 5 in loop 2.
-            for (; i < _wave.count + (1 * loopCurrent); i++) // here we are spawning a enemy and waiting a set amount of time and
-                                                             // repeating that as many times as we input count 
+            for (int i = 0; i < _wave.count + (1 * loopCurrent); i++) // here we are spawning a enemy and waiting a set amount of time and
+                                                                      // repeating that as many times as we input count 
             {
                 SpawnEnemy(_wave.enemy);
                 // rate is enemies per second, so rate 2 waits 0.5 seconds between spawns; rate
@@ -177,9 +176,8 @@ public class WaveSpawner : MonoBehaviour
         }
         else
         {
-            int i = 0;
-            for (; i < _wave.count; i++) // here we are spawning a enemy and waiting a set amount of time and
-                                         // repeating that as many times as we input count 
+            for (int i = 0; i < _wave.count; i++) // here we are spawning a enemy and waiting a set amount of time and
+                                                  // repeating that as many times as we input count 
             {
                 SpawnEnemy(_wave.enemy);
                 yield return new WaitForSeconds(1f / _wave.rate);

@@ -7,8 +7,8 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-// Jobs 4 and 5 against the leaderboard stand-in on this machine; the proxy setting points the
-// game's own requests at it.
+// The leaderboard download and the score submit against the leaderboard stand-in on this
+// machine; the proxy setting points the game's own requests at it.
 public class LeaderboardTests : Play, IDisposable
 {
     readonly LeaderboardService service;
