@@ -11,7 +11,6 @@ public class HealthPotion : MonoBehaviour
     {
         myBoxCollider = GetComponent<BoxCollider2D>();
         PHP = FindObjectOfType<PlayerHpManager>();
-        FloatingNumbers FN = GetComponent<FloatingNumbers>();
         myBoxCollider.enabled = false;
         Invoke("EnableCollider", 0.75f);
     }
